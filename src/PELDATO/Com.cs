@@ -164,8 +164,9 @@ namespace PELDATO
             comPort.Parity = Parity.None;
             comPort.StopBits = StopBits.One;
             comPort.NewLine = Environment.NewLine;
-            // Each call to Open adds another handler. Reopening the same Com instance without
-            // removing it makes every chunk of data get appended more than once.
+            // The handler of an earlier Open is removed first, so a reopened Com appends each
+            // chunk of data once.
+            comPort.DataReceived -= new SerialDataReceivedEventHandler(serialPortDataReceived);
             comPort.DataReceived += new SerialDataReceivedEventHandler(serialPortDataReceived);
             comPort.Open();
         }
