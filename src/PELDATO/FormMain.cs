@@ -35,6 +35,8 @@ namespace PELDATO
         private const string TEST_CMD_PRODUCT = "PRODUCT";
 
         private Com com;
+        private Udp udp;
+        private WebSock webSock;
         private bool isFCT;
 
         public FormMain()
@@ -46,6 +48,12 @@ namespace PELDATO
         private void FormMain_Load(object sender, EventArgs e)
         {
             ConnectDevice();
+
+            // パネルコマンドの受信開始
+            udp = new Udp(UdpRx);
+            udp.StartRx();
+            webSock = new WebSock(WebSockRx);
+            webSock.StartRx();
         }
 
         /// <summary>
@@ -197,6 +205,34 @@ namespace PELDATO
             data = new byte[length];
             Array.Copy(frame, 5, data, 0, length);
             return true;
+        }
+
+        /// <summary>
+        /// Raised on Udp's receive task. The event goes to the device, and its answer back to the
+        /// local sender.
+        /// </summary>
+        private void UdpRx(int eventCode, ulong eventData)
+        {
+            if (WriteFrame(eventCode, BitConverter.GetBytes(eventData)))
+            {
+                byte[] answer = ReadFrame(false);
+                if (answer != null)
+                {
+                    udp.Send(answer);
+                }
+            }
+        }
+
+        private void WebSockRx(int eventCode)
+        {
+            if (WriteFrame(eventCode, new byte[0]))
+            {
+                byte[] answer = ReadFrame(false);
+                if (answer != null)
+                {
+                    webSock.Send(answer);
+                }
+            }
         }
 
         public void enableFCT()

@@ -8,7 +8,8 @@ using Xunit;
 namespace PELDATO.Tests
 {
     /// <summary>
-    /// One main window for the whole run, shown as the program shows it, with no device listed.
+    /// One main window for the whole run, shown as the program shows it, with no device listed. Its
+    /// WebSock serves http://localhost:51514/ws/ from then on.
     /// </summary>
     public class ProgramFixture : IDisposable
     {
