@@ -21,24 +21,24 @@ namespace PELDATO.Tests
                 update.Owner = main;
                 update.Show();
                 Button updateButton = ProgramFixture.Find<Button>(update, "btnUpdate");
-                RadioButton main_ = ProgramFixture.Find<RadioButton>(update, "radioButton_Main");
-                RadioButton sub = ProgramFixture.Find<RadioButton>(update, "radioButton_Sub");
+                RadioButton mainTarget = ProgramFixture.Find<RadioButton>(update, "radioButton_Main");
+                RadioButton subTarget = ProgramFixture.Find<RadioButton>(update, "radioButton_Sub");
 
-                Assert.True(main_.Checked);
+                Assert.True(mainTarget.Checked);
                 Assert.False(updateButton.Enabled);
 
                 ProgramFixture.Find<TextBox>(update, "txtFilePath2").Text = "fw.cyacd";
-                sub.Checked = true;
+                subTarget.Checked = true;
                 Assert.True(updateButton.Enabled);
                 Assert.True(ProgramFixture.Find<GroupBox>(update, "groupBox_Sub").Enabled);
                 Assert.False(ProgramFixture.Find<GroupBox>(update, "groupBox_Main").Enabled);
 
-                main_.Checked = true;
+                mainTarget.Checked = true;
                 Assert.False(updateButton.Enabled);
 
                 ProgramFixture.Find<TextBox>(update, "txtFilePath").Text = "soft.bin";
-                sub.Checked = true;
-                main_.Checked = true;
+                subTarget.Checked = true;
+                mainTarget.Checked = true;
                 Assert.True(updateButton.Enabled);
             }
         }

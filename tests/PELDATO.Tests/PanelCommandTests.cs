@@ -76,14 +76,12 @@ namespace PELDATO.Tests
         [Fact]
         public void WebSock_PlainHttpRequest_IsAnswered400()
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://localhost:51514/ws/");
             HttpStatusCode status = 0;
             for (int attempt = 0; attempt < 50 && status == 0; attempt++)
             {
                 try
                 {
-                    request = (HttpWebRequest)WebRequest.Create("http://localhost:51514/ws/");
-                    request.GetResponse().Close();
+                    WebRequest.Create("http://localhost:51514/ws/").GetResponse().Close();
                 }
                 catch (WebException e) when (e.Response != null)
                 {
