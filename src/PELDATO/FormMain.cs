@@ -131,15 +131,20 @@ namespace PELDATO
         }
 
         /// <summary>
+        /// Writes a frame and reads the device's answer; null when the write fails or no answer
+        /// comes.
+        /// </summary>
+        private byte[] Exchange(int code, byte[] payload, bool noTimeOut = false)
+        {
+            return WriteFrame(code, payload) ? ReadFrame(noTimeOut) : null;
+        }
+
+        /// <summary>
         /// Writes a command and waits for the device's answer, which carries the same code.
         /// </summary>
         private bool ExecDeviceCommand(int code, byte[] payload, bool noTimeOut = false)
         {
-            if (!WriteFrame(code, payload))
-            {
-                return false;
-            }
-            byte[] answer = ReadFrame(noTimeOut);
+            byte[] answer = Exchange(code, payload, noTimeOut);
             return (answer != null) && (BitConverter.ToInt32(answer, 0) == code);
         }
 
@@ -213,25 +218,19 @@ namespace PELDATO
         /// </summary>
         private void UdpRx(int eventCode, ulong eventData)
         {
-            if (WriteFrame(eventCode, BitConverter.GetBytes(eventData)))
+            byte[] answer = Exchange(eventCode, BitConverter.GetBytes(eventData));
+            if (answer != null)
             {
-                byte[] answer = ReadFrame(false);
-                if (answer != null)
-                {
-                    udp.Send(answer);
-                }
+                udp.Send(answer);
             }
         }
 
         private void WebSockRx(int eventCode)
         {
-            if (WriteFrame(eventCode, new byte[0]))
+            byte[] answer = Exchange(eventCode, new byte[0]);
+            if (answer != null)
             {
-                byte[] answer = ReadFrame(false);
-                if (answer != null)
-                {
-                    webSock.Send(answer);
-                }
+                webSock.Send(answer);
             }
         }
 

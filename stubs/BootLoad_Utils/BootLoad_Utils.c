@@ -119,9 +119,8 @@ static int IsBlank(const char *line)
 }
 
 /* Writes a row's data in pieces of at most MaxTransferSize and reads each piece back. */
-static int SendRow(const Row *row, CyBtldr_CommunicationsData *comm)
+static int SendRow(Row *row, CyBtldr_CommunicationsData *comm)
 {
-    unsigned char piece[LINE_MAX_BYTES / 2];
     unsigned char answer[LINE_MAX_BYTES / 2];
     int offset;
     int size;
@@ -133,8 +132,7 @@ static int SendRow(const Row *row, CyBtldr_CommunicationsData *comm)
         {
             size = (int)comm->MaxTransferSize;
         }
-        memcpy(piece, row->data + offset, size);
-        if (comm->WriteData(piece, size) != STATUS_SUCCESS)
+        if (comm->WriteData(row->data + offset, size) != STATUS_SUCCESS)
         {
             return STATUS_WRITE;
         }
@@ -142,7 +140,7 @@ static int SendRow(const Row *row, CyBtldr_CommunicationsData *comm)
         {
             return STATUS_READ;
         }
-        if (memcmp(piece, answer, size) != 0)
+        if (memcmp(row->data + offset, answer, size) != 0)
         {
             return STATUS_VERIFY;
         }
