@@ -45,7 +45,18 @@ class Udp
     public void StartRx()
     {
         // Calling StartRx a second time starts another loop that tries to bind the same port.
-        Task.Run(() => { RxRound(); });
+        // An exception ends the loop and is written to the log.
+        Task.Run(() =>
+        {
+            try
+            {
+                RxRound();
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine(e.Message);
+            }
+        });
     }
 
     public void RxRound()
@@ -633,13 +644,11 @@ class Udp
     public void Send(byte[] data)
     {
         IPEndPoint remoteEndPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 51515);
-        Socket sender = new Socket(SocketType.Dgram, ProtocolType.Udp);
-
-        sender.SendTo(data, remoteEndPoint);
-
-        // UDP has no connection. Shutdown and Close only release the local socket once SendTo has
-        // returned.
-        sender.Shutdown(SocketShutdown.Both);
-        sender.Close();
+        // UDP has no connection, so there is nothing to shut down: the socket is closed once SendTo
+        // has returned or thrown.
+        using (Socket sender = new Socket(SocketType.Dgram, ProtocolType.Udp))
+        {
+            sender.SendTo(data, remoteEndPoint);
+        }
     }
 }

@@ -66,65 +66,79 @@ internal class WebSock
     public async void RxRound()
     {
         HttpListener listener = new HttpListener();
-        listener.Prefixes.Add("http://localhost:51514/ws/");
-        listener.Start();
-        // A request that is not a WebSocket upgrade gets 400, and the method returns without
-        // taking any further connection.
-        HttpListenerContext context = await listener.GetContextAsync();
-
-        if (!context.Request.IsWebSocketRequest)
+        try
         {
-            context.Response.StatusCode = 400;
-            context.Response.Close();
-            return;
-        }
+            listener.Prefixes.Add("http://localhost:51514/ws/");
+            listener.Start();
+            // A request that is not a WebSocket upgrade gets 400, and the method returns without
+            // taking any further connection.
+            HttpListenerContext context = await listener.GetContextAsync();
 
-        HttpListenerWebSocketContext websocketContext = await context.AcceptWebSocketAsync(null);
-        WebSocket socket = websocketContext.WebSocket;
-
-        // The timer is created here, not in the constructor. Parse stops it and may start it, so
-        // messages must not be parsed before a client has connected.
-        timer = new System.Timers.Timer();
-        timer.Elapsed += new ElapsedEventHandler(OnElapsedTimer);
-        // Every 50 ms while a move key is down, the last move code is raised again.
-        timer.Interval = 50;
-
-        byte[] buffer = new byte[1024];
-        while (true)
-        {
-            ArraySegment<byte> receivedSegment = new ArraySegment<byte>(buffer);
-            WebSocketReceiveResult result = await socket.ReceiveAsync(receivedSegment, CancellationToken.None); // 受信したらここに戻ってくる
-
-            if (result.MessageType == WebSocketMessageType.Close)
+            if (!context.Request.IsWebSocketRequest)
             {
-                await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "OK", CancellationToken.None);
+                context.Response.StatusCode = 400;
+                context.Response.Close();
                 return;
             }
 
-            if (result.MessageType == WebSocketMessageType.Binary)
-            {
-                await socket.CloseAsync(WebSocketCloseStatus.InvalidMessageType, "I don't do binary", CancellationToken.None);
-                return;
-            }
+            HttpListenerWebSocketContext websocketContext = await context.AcceptWebSocketAsync(null);
+            WebSocket socket = websocketContext.WebSocket;
 
-            // Collects fragments until EndOfMessage. The whole message must fit in the 1024-byte
-            // buffer, or the socket is closed with InvalidPayloadData.
-            int count = result.Count;
-            while (!result.EndOfMessage)
+            // The timer is created here, not in the constructor. Parse stops it and may start it, so
+            // messages must not be parsed before a client has connected.
+            timer = new System.Timers.Timer();
+            timer.Elapsed += new ElapsedEventHandler(OnElapsedTimer);
+            // Every 50 ms while a move key is down, the last move code is raised again.
+            timer.Interval = 50;
+
+            byte[] buffer = new byte[1024];
+            while (true)
             {
-                if (count >= buffer.Length)
+                ArraySegment<byte> receivedSegment = new ArraySegment<byte>(buffer);
+                WebSocketReceiveResult result = await socket.ReceiveAsync(receivedSegment, CancellationToken.None); // 受信したらここに戻ってくる
+
+                if (result.MessageType == WebSocketMessageType.Close)
                 {
-                    await socket.CloseAsync(WebSocketCloseStatus.InvalidPayloadData, "That's too long", CancellationToken.None);
+                    await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "OK", CancellationToken.None);
                     return;
                 }
-                receivedSegment = new ArraySegment<byte>(buffer, count, buffer.Length - count);
-                result = await socket.ReceiveAsync(receivedSegment, CancellationToken.None);
-                count += result.Count;
+
+                if (result.MessageType == WebSocketMessageType.Binary)
+                {
+                    await socket.CloseAsync(WebSocketCloseStatus.InvalidMessageType, "I don't do binary", CancellationToken.None);
+                    return;
+                }
+
+                // Collects fragments until EndOfMessage. The whole message must fit in the 1024-byte
+                // buffer, or the socket is closed with InvalidPayloadData.
+                int count = result.Count;
+                while (!result.EndOfMessage)
+                {
+                    if (count >= buffer.Length)
+                    {
+                        await socket.CloseAsync(WebSocketCloseStatus.InvalidPayloadData, "That's too long", CancellationToken.None);
+                        return;
+                    }
+                    receivedSegment = new ArraySegment<byte>(buffer, count, buffer.Length - count);
+                    result = await socket.ReceiveAsync(receivedSegment, CancellationToken.None);
+                    count += result.Count;
+                }
+
+                Parse(buffer, count);
+
+                System.Console.WriteLine(Encoding.UTF8.GetString(buffer, 0, count));
             }
-
-            Parse(buffer, count);
-
-            System.Console.WriteLine(Encoding.UTF8.GetString(buffer, 0, count));
+        }
+        catch (Exception e)
+        {
+            // A dropped client, a message with too few parts or a port in use ends the loop.
+            System.Console.WriteLine(e.Message);
+        }
+        finally
+        {
+            // Any return also ends a held move and lets the port go, so StartRx can listen again.
+            timer?.Stop();
+            listener.Close();
         }
     }
 
@@ -341,10 +355,10 @@ internal class WebSock
     {
         //ソケットも何度も作成するのは不効率だが、プロトタイプなので、気にしない
         IPEndPoint serverEndPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 12345);
-        Socket sock = new Socket(SocketType.Dgram, ProtocolType.Udp);
-        sock.SendTo(data, serverEndPoint);
-        sock.Shutdown(SocketShutdown.Both);
-        sock.Close();
+        using (Socket sock = new Socket(SocketType.Dgram, ProtocolType.Udp))
+        {
+            sock.SendTo(data, serverEndPoint);
+        }
     }
 
     /// <summary>

@@ -194,12 +194,15 @@ namespace PELDATO
         /// <returns></returns>
         private int getBinaryfromRcvBin(ref byte[] byBuff)
         {
-            int cnt = serialRcvBin.Count;
-            if (serialRcvBin.Count > 0) {
-                byBuff = serialRcvBin.ToArray();
-                serialRcvBin.Clear();
+            lock (serialRcvBin)
+            {
+                int cnt = serialRcvBin.Count;
+                if (serialRcvBin.Count > 0) {
+                    byBuff = serialRcvBin.ToArray();
+                    serialRcvBin.Clear();
+                }
+                return cnt;
             }
-            return cnt;
         }
 
         /// <summary>
@@ -280,7 +283,10 @@ namespace PELDATO
             {
                 // Clears stale bytes before sending, so the next read sees only the reply to this
                 // write.
-                serialRcvBin.Clear();
+                lock (serialRcvBin)
+                {
+                    serialRcvBin.Clear();
+                }
                 comPort.Write(binData, 0, binData.Length);
                 return true;
             }
@@ -299,7 +305,10 @@ namespace PELDATO
         {
             try
             {
-                serialRcvBin.Clear();
+                lock (serialRcvBin)
+                {
+                    serialRcvBin.Clear();
+                }
                 comPort.Write(dataStr);
                 return true;
             }
@@ -318,11 +327,14 @@ namespace PELDATO
         {
             try
             {
-                // Runs on a SerialPort worker thread while the reader polls the same List without
-                // a lock.
+                // Runs on a SerialPort worker thread: the List is locked while it grows, is copied
+                // or is cleared.
                 var readBuffer = new byte[comPort.BytesToRead];
                 comPort.Read(readBuffer, 0, readBuffer.GetLength(0));
-                serialRcvBin.AddRange(readBuffer);
+                lock (serialRcvBin)
+                {
+                    serialRcvBin.AddRange(readBuffer);
+                }
             }
             catch (Exception)
             {

@@ -391,11 +391,12 @@ namespace PELDATO
         // 終了処理
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Text = e.Result.ToString();
+            // An exception in the worker leaves no result: its message is shown instead.
+            Text = (e.Error != null) ? e.Error.Message : e.Result.ToString();
             System.Windows.Forms.Application.UseWaitCursor = false;
 
             // 終了処理
-            if(e.Result.ToString() == "Update successed.")
+            if(e.Error == null && e.Result.ToString() == "Update successed.")
             {
                 // ターゲット側の電源再投入を待つ
                 System.Threading.Thread.Sleep(1000);

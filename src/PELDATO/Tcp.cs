@@ -57,7 +57,8 @@ namespace PELDATO
 
         /// <summary>
         /// Requires a successful Open. Sends the command in UTF-8 with CRLF. Reads until the peer
-        /// closes, or until no data is waiting and the last chunk ends in a newline.
+        /// closes or a read times out, or until no data is waiting and the last chunk ends in a
+        /// newline.
         /// </summary>
         public string ExecCommand(string sndCmd)
         {
@@ -82,6 +83,8 @@ namespace PELDATO
                 }
                 catch (IOException)
                 {
+                    // タイムアウトは受信終了とする
+                    read = 0;
                 }
                 if (read == 0)
                     break;

@@ -101,6 +101,37 @@ namespace PELDATO.Tests
             }
         }
 
+        /// <summary>
+        /// The peer answers without a line end and keeps the connection open: once the read times
+        /// out, the answer is returned as it came.
+        /// </summary>
+        [Fact]
+        public async Task ExecCommand_AnswerWithoutLineEnd_IsReturnedOnceTheReadTimesOut()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 23);
+            listener.Start();
+            try
+            {
+                Task<TcpClient> peer = listener.AcceptTcpClientAsync();
+                Tcp tcp = new Tcp();
+                Assert.Equal("", tcp.Open("127.0.0.1"));
+                using (TcpClient client = await peer)
+                {
+                    byte[] answer = System.Text.Encoding.UTF8.GetBytes("FCT:1.00,2.00,3.00");
+                    client.GetStream().Write(answer, 0, answer.Length);
+
+                    Task<string> received = Task.Run(() => tcp.ExecCommand("FCT"));
+                    Assert.Same(received, await Task.WhenAny(received, Task.Delay(15000)));
+                    Assert.Equal("FCT:1.00,2.00,3.00", await received);
+                }
+                tcp.Close();
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         [Fact]
         public void Measure_WithEmptyAddress_SendsNothingAndShowsPlaceholders()
         {

@@ -71,28 +71,42 @@ namespace PELDATO.Tests
         }
 
         /// <summary>
-        /// The main window's WebSock answers a request that is not a WebSocket upgrade with 400.
+        /// Polls until a listener answers a plain HTTP request; 0 when none does.
         /// </summary>
-        [Fact]
-        public void WebSock_PlainHttpRequest_IsAnswered400()
+        private static HttpStatusCode PlainRequestStatus()
         {
-            HttpStatusCode status = 0;
-            for (int attempt = 0; attempt < 50 && status == 0; attempt++)
+            for (int attempt = 0; attempt < 50; attempt++)
             {
                 try
                 {
-                    WebRequest.Create("http://localhost:51514/ws/").GetResponse().Close();
+                    WebRequest request = WebRequest.Create("http://localhost:51514/ws/");
+                    request.Timeout = 5000;
+                    request.GetResponse().Close();
                 }
                 catch (WebException e) when (e.Response != null)
                 {
-                    status = ((HttpWebResponse)e.Response).StatusCode;
+                    return ((HttpWebResponse)e.Response).StatusCode;
                 }
-                catch (WebException)
+                catch (WebException e) when (e.Status != WebExceptionStatus.Timeout)
                 {
                     Thread.Sleep(100);
                 }
             }
-            Assert.Equal(HttpStatusCode.BadRequest, status);
+            return 0;
+        }
+
+        /// <summary>
+        /// The main window's WebSock answers a request that is not a WebSocket upgrade with 400,
+        /// and then lets the port go, so that StartRx can listen on it again.
+        /// </summary>
+        [Fact]
+        public void WebSock_PlainHttpRequest_IsAnswered400_ThenStartRxListensAgain()
+        {
+            Assert.Equal(HttpStatusCode.BadRequest, PlainRequestStatus());
+
+            Thread.Sleep(500);
+            new WebSock(eventCode => { }).StartRx();
+            Assert.Equal(HttpStatusCode.BadRequest, PlainRequestStatus());
         }
     }
 }
