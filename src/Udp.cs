@@ -87,10 +87,10 @@ class Udp
     /// no event at all. Fields are matched exactly and are case-sensitive, including embedded
     /// spaces such as "Zoom In". Extra trailing fields are ignored.
     /// </summary>
-    void Parse(byte[] str, int size)
+    void Parse(byte[] message, int size)
     {
         // 로그 표시
-        string strtmp = Encoding.UTF8.GetString(str, 0, size);
+        string strtmp = Encoding.UTF8.GetString(message, 0, size);
         System.Console.WriteLine(strtmp);
 
         // 명령 문자열을 나눔

@@ -147,9 +147,9 @@ internal class WebSock
     /// "KeyDown:move:Left:Fast". The code is the key bits plus t_Sw.Move plus t_Move.Left plus
     /// t_Time.T1. Unknown words end parsing and raise nothing.
     /// </summary>
-    private void Parse(byte[] str, int size)
+    private void Parse(byte[] message, int size)
     {
-        string[] strs = Encoding.UTF8.GetString(str, 0, size).Split(':');
+        string[] strs = Encoding.UTF8.GetString(message, 0, size).Split(':');
 
         // Any message stops the auto-repeat first. This way a KeyUp, or a press in another group,
         // ends a held move.

@@ -91,7 +91,7 @@ namespace PELDATO
         /// <summary>
         /// Returns ERR_SUCCESS (0), -1 if the device is absent, or the status code from the DLL.
         /// </summary>
-        public int BoolLoadProgram(string strFile)
+        public int BootLoadProgram(string strFile)
         {
 
             int status;

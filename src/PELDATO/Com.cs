@@ -53,7 +53,7 @@ namespace PELDATO
         private SerialPort comPort;
         private List<byte> serialRcvBin;
         private volatile bool isRecvDone;
-        private bool isSerialTimerout;
+        private bool isSerialTimeout;
 
         public Com()
         {
@@ -155,7 +155,7 @@ namespace PELDATO
         public void Open(int devIdx)
         {
             isRecvDone = false;
-            isSerialTimerout = false;
+            isSerialTimeout = false;
             serialRcvBin = new List<byte>();
 
             comPort.PortName = findPortInfoList[devIdx].PortNum;
@@ -213,14 +213,14 @@ namespace PELDATO
         {
             int retVal = 0;
 
-            isSerialTimerout = false;
+            isSerialTimeout = false;
             timer.Start();
             // Busy-waits until the frame is complete. Byte 4 holds the payload length, so a frame
             // is 5 header bytes plus that many bytes. For example, byte 4 = 3 means 8 bytes. The 5
             // s timer breaks the wait and returns -1.
             while (false == isRecvDone)
             {
-                if (isSerialTimerout)
+                if (isSerialTimeout)
                     break;
 
                 int count = serialRcvBin.Count;
@@ -234,7 +234,7 @@ namespace PELDATO
             timer.Stop();
             isRecvDone = false;
 
-            if (!isSerialTimerout)
+            if (!isSerialTimeout)
             {
                 retVal = getBinaryfromRcvBin(ref byBuff);
             }
@@ -344,7 +344,7 @@ namespace PELDATO
 
         private void OnElapsedTimer(System.Object sender, ElapsedEventArgs e)
         {
-            isSerialTimerout = true;
+            isSerialTimeout = true;
         }
     }
 }

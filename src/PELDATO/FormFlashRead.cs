@@ -29,13 +29,13 @@ namespace PELDATO
             {
                 while (ReadLength < 256)
                 {
-                    byte[] strGetData;
+                    byte[] byGetData;
                     byte byLength;
 
-                    if (!(((FormMain)Owner).FlashReadDataRcv(out strGetData, out byLength)))
+                    if (!(((FormMain)Owner).FlashReadDataRcv(out byGetData, out byLength)))
                         break;
                     // If the chunks add up to more than 256 bytes, Array.Copy throws.
-                    Array.Copy(strGetData, 0, ReadData, ReadLength, byLength);
+                    Array.Copy(byGetData, 0, ReadData, ReadLength, byLength);
                     ReadLength += byLength;
                 }
             }

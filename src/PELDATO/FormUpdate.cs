@@ -142,7 +142,7 @@ namespace PELDATO
             }
 
             // Allows the first attempt plus 7 recreations, 1 s apart, before giving up.
-            int branch = 0;
+            int retryCount = 0;
 
             // ブートローダーを作成
             m_bootLoad = new BootLoad(this, VendorId, ProductId);
@@ -152,9 +152,9 @@ namespace PELDATO
                 // ブートローダのProductIdが完全にUSBで認識されていない可能性があるため
                 // 待ち時間を設けている
                 System.Threading.Thread.Sleep(1000);
-                branch++;
+                retryCount++;
                 // 開始したときに時間が立ってしまった場合に無限ループにならないようにする
-                if (branch >= 8)
+                if (retryCount >= 8)
                 {
                     return false;
                 }
@@ -162,7 +162,7 @@ namespace PELDATO
                 m_bootLoad = new BootLoad(this, VendorId, ProductId);
             }
             // ブートローダ送信
-            if (m_bootLoad.BoolLoadProgram(filePath) != 0)
+            if (m_bootLoad.BootLoadProgram(filePath) != 0)
             {
                 return false;
             }

@@ -59,7 +59,7 @@ namespace PELDATO.Tests
             List<string> lines = new List<string> { "1E9602AA0000" };
             lines.AddRange(rows);
             File.WriteAllLines(file, lines);
-            return new BootLoad(form, VendorID, BootProductID).BoolLoadProgram(file);
+            return new BootLoad(form, VendorID, BootProductID).BootLoadProgram(file);
         }
 
         [Fact]
