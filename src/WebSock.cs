@@ -157,10 +157,10 @@ internal class WebSock
         switch (strs[0])
         {
             case "KeyDown":
-                this.eventCode = (int)KeyDown;
+                this.eventCode = KeyDown;
                 break;
             case "KeyUp":
-                this.eventCode = (int)KeyUp;
+                this.eventCode = KeyUp;
                 break;
             default:
                 return;

@@ -102,7 +102,7 @@ namespace PELDATO
             // file gives steps of 20/100 = 0.2. A one-line file divides by zero, which gives an
             // infinite step.
             int iAllLines = File.ReadAllLines(strFile).Length;
-            m_dProgressStep = (double)20 / (double)(iAllLines - 1);
+            m_dProgressStep = (double)20 / (iAllLines - 1);
             m_dProgressBar = 80;
 
             if (GetHidDevice() == false)
@@ -281,12 +281,10 @@ namespace PELDATO
         ******************************************************************************/
         public int CloseConnection()
         {
-            int status = ERR_SUCCESS;
-
             // This only drops the reference. The next ReadData or WriteData looks the device up
             // again through GetHidDevice.
             BootloaderHIDDevice = null;
-            return status;
+            return ERR_SUCCESS;
         }
 
         /******************************************************************************

@@ -40,7 +40,7 @@ namespace PELDATO
         private void button_FlashRead_Click(object sender, EventArgs e)
         {
             FormFlashRead formFlashRead = new FormFlashRead();
-            formFlashRead.Owner = ((FormMain)Owner);
+            formFlashRead.Owner = Owner;
             formFlashRead.ShowDialog();
         }
     }

@@ -76,37 +76,24 @@ namespace PELDATO
         // 各アップデート関数
         private bool UpdateFpga(string filePath)
         {
-            string chkFileName;
-
-            try
-            {
-                // ファイル名
-                chkFileName = filePath;
-            }
-            catch
-            {
-                return false;
-            }
-
             if (!((FormMain)Owner).UpdateFPGA())
             {
                 return false;
             }
 
             // 送信開始
-            if (!((FormMain)Owner).SendFPGAData(chkFileName))
+            if (!((FormMain)Owner).SendFPGAData(filePath))
             {
                 return false;
             }
 
             // 送信完了
-            if (!((FormMain)Owner).SendFPGADataComplete(chkFileName))
+            if (!((FormMain)Owner).SendFPGADataComplete(filePath))
             {
                 return false;
             }
             // The FPGA path reports a fixed 80 once all three owner steps succeed.
-            int pr = 80;
-            worker.ReportProgress(pr);
+            worker.ReportProgress(80);
             System.Threading.Thread.Sleep(100);
 
             return true;
@@ -340,8 +327,7 @@ namespace PELDATO
             System.Windows.Forms.Application.UseWaitCursor = true;
             Text = "Waiting...";
 
-            int value = 100;
-            bgWorker.RunWorkerAsync(value);
+            bgWorker.RunWorkerAsync(100);
         }
 
         // チェック関数

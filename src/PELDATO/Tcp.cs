@@ -27,13 +27,12 @@ namespace PELDATO
         public string Open(string ipAddrStr)
         {
             string s = "";
-            string host = ipAddrStr;
 
             try
             {
                 if (ipAddrStr != "")
                 {
-                    tcp0 = new TcpClient(host, portNum);
+                    tcp0 = new TcpClient(ipAddrStr, portNum);
                     ns0 = tcp0.GetStream();
                     ns0.ReadTimeout = 10000;
                     ns0.WriteTimeout = 10000;
