@@ -149,7 +149,7 @@ namespace PELDATO
                 m_bootLoad = new BootLoad(this, VendorId, ProductId);
             }
             // ブートローダ送信
-            if (m_bootLoad.BootLoadProgram(filePath) != 0)
+            if (m_bootLoad.BootLoadProgram(filePath) != BootLoad.ERR_SUCCESS)
             {
                 return false;
             }
